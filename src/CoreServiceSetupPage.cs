@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using System.ComponentModel;
-using SolneDor.TextResources;
+using SeeTec.TextResources;
 
 namespace AdministrationTool
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
-using SolneDor.Base;
+using SeeTec.Base;
 using System.ComponentModel;
-using SolneDor.TextResources;
+using SeeTec.TextResources;
 
 namespace AdministrationTool
 {

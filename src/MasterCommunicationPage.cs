@@ -20,9 +20,9 @@ namespace AdministrationTool
         public MasterCommunicationPage()
         {
             this.InitializeComponent();
-            this.hostnameLabel.Text = SolneDor.TextResources.Resource1.ServerWithColon;
-            this.portLabel.Text = SolneDor.TextResources.Resource1.PortWithColon;
-            this.warningPortLabel.Text = SolneDor.TextResources.Resource1.Warning_Port;
+            this.hostnameLabel.Text = SeeTec.TextResources.Resource1.ServerWithColon;
+            this.portLabel.Text = SeeTec.TextResources.Resource1.PortWithColon;
+            this.warningPortLabel.Text = SeeTec.TextResources.Resource1.Warning_Port;
         }
 
         protected override void Dispose(bool disposing)

@@ -809,7 +809,7 @@ namespace AdministrationTool
         /// quote follows them, so runs of them are only counted until the next character shows
         /// whether they need escaping. Null is treated as empty and gives a bare pair of quotes.
         /// </summary>
-        private static string QuoteArgument(string value)
+        internal static string QuoteArgument(string value)
         {
             StringBuilder quoted = new StringBuilder("\"");
             int backslashes = 0;
@@ -1481,6 +1481,8 @@ namespace AdministrationTool
             // 
             // mainMenuStrip
             // 
+            this.mainMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.helpToolStripMenuItem});
             resources.ApplyResources(this.mainMenuStrip, "mainMenuStrip");
             this.mainMenuStrip.Name = "mainMenuStrip";
             // 

@@ -21,7 +21,7 @@ namespace AdministrationTool
 		static SeeTecAdministrationConf()
 		{
 			Utils.ShortFormat = false;
-			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.Substring(8)), "VMS_Administration.xml");
+			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "VMS_Administration.xml");
 		}
 
 		public static SeeTecAdministrationConf Conf
@@ -47,7 +47,7 @@ namespace AdministrationTool
 
 		public static SeeTecAdministrationConf Load()
 		{
-			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.Substring(8)), "VMS_Administration.xml");
+			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "VMS_Administration.xml");
 			return Utils.LoadFromFile();
 		}
 
@@ -70,7 +70,7 @@ namespace AdministrationTool
 
 		public bool Store()
 		{
-			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.Substring(8)), "VMS_Administration.xml");
+			Utils.FileName = SeeTec.Base.FileUtils.CombinePath(Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "VMS_Administration.xml");
 			return Utils.StoreToFile(this);
 		}
 	}

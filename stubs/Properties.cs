@@ -1,0 +1,2 @@
+// Assembly attributes of the vendor stand-ins: the neutral texts are English.
+[assembly: System.Resources.NeutralResourcesLanguage("en")]
