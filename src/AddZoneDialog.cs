@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SeeTec.TextResources;
@@ -12,7 +11,6 @@ namespace AdministrationTool
     /// </summary>
     public class AddZoneDialog : Form
     {
-        private IContainer components;
         private Label pathLabel;
         public TextBox pathTextBox;
         private Button browseButton;
@@ -60,15 +58,6 @@ namespace AdministrationTool
         #endregion Events
 
         #region Windows Form Designer generated code
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void InitializeComponent()
         {

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -16,7 +15,6 @@ namespace AdministratonTool
     public class MaxDbSetupPage : UserControl
     {
         static private Logger Log = LoggerFactory.GetLogger(typeof(MaxDbSetupPage));
-        private IContainer components;
         private GroupBox dbGroupBox;
         public Button backupDBButton;
         public Button restoreButton;
@@ -118,15 +116,6 @@ namespace AdministratonTool
         }
 
         #region Component Designer generated code
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void InitializeComponent()
         {

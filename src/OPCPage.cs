@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -12,7 +11,6 @@ namespace AdministrationTool
     /// </summary>
     public class OPCPage : UserControl
     {
-        private IContainer components;
         private GroupBox opcGroupBox;
         private Label portLabel;
         private Label warningPortLabel;
@@ -56,15 +54,6 @@ namespace AdministrationTool
         #endregion Events
 
         #region Component Designer generated code
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void InitializeComponent()
         {
