@@ -3,7 +3,6 @@
 // wait cursor, method results. Only the members that the administration tool calls.
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using Org.BouncyCastle.Crypto.Engines;
 using Org.BouncyCastle.Crypto.Parameters;
@@ -177,14 +176,12 @@ namespace SeeTec.Base
 
     public static class DelegateUtils
     {
-        private static Thread dispatcherThread;
-
         /// <summary>
-        /// Marks the calling thread as the one that owns the user interface.
+        /// The stand-in dispatches nothing to other threads: the tool calls it only from the thread
+        /// of its user interface.
         /// </summary>
         public static void SetDispatcherThread()
         {
-            dispatcherThread = Thread.CurrentThread;
         }
 
         /// <summary>

@@ -70,6 +70,11 @@ namespace SeeTec.BusinessLogic
             return Utils.StoreToFile(this) ? Error.OK : Error.Unknown;
         }
 
+        internal User Find(long userID)
+        {
+            return Users.FirstOrDefault(u => u.ID == userID);
+        }
+
         internal static string Hash(string salt, string password)
         {
             using (SHA256 sha = SHA256.Create())
@@ -175,7 +180,7 @@ namespace SeeTec.BusinessLogic
 
         public User GetUser(long userID)
         {
-            return UserStore.Load().Users.FirstOrDefault(u => u.ID == userID);
+            return UserStore.Load().Find(userID);
         }
 
         /// <summary>
@@ -185,7 +190,7 @@ namespace SeeTec.BusinessLogic
         public Error SetPasswordWithPlainPass(long userID, string password, string password2, string salt)
         {
             UserStore store = UserStore.Load();
-            User user = store.Users.FirstOrDefault(u => u.ID == userID);
+            User user = store.Find(userID);
             if (user == null)
             {
                 return Error.Unknown;
@@ -201,7 +206,7 @@ namespace SeeTec.BusinessLogic
     {
         public MethodResult<T> GetHeavyweightEntityByID<T>(long id) where T : class
         {
-            T entity = UserStore.Load().Users.FirstOrDefault(u => u.ID == id) as T;
+            T entity = UserStore.Load().Find(id) as T;
             return new MethodResult<T> { Result = entity == null ? Error.Unknown : Error.OK, ReturnValue = entity };
         }
 

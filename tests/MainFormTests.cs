@@ -150,10 +150,9 @@ namespace AdministrationTool.Tests
             SeeTecAdministration form = Ui.OpenMainForm();
             TabPage tab = Ui.OpenTab(form, "mds");
             MultimediaDatabasePage page = Ui.Field<MultimediaDatabasePage>(form, "mdsPage");
-            ListView zones = Ui.Field<ListView>(page, "zoneListView");
-            Assert.Equal(new[] { "../data/zone1 10", "/tmp/zone2 Unlimited" }, zones.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
+            Assert.Equal(new[] { "../data/zone1 10", "/tmp/zone2 Unlimited" }, Ui.Zones(page));
 
-            zones.Items[1].Selected = true;
+            Ui.Field<ListView>(page, "zoneListView").Items[1].Selected = true;
             Ui.Answer(() => Ui.Field<Button>(page, "removeZoneButton").PerformClick(), f => DialogResult.Yes);
             Assert.EndsWith("*", tab.Text);
             Ui.Save(form);

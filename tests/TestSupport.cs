@@ -139,6 +139,14 @@ namespace AdministrationTool.Tests
             return Field<TabControl>(form, "tabControl1").SelectedTab;
         }
 
+        /// <summary>
+        /// The MDS page's zone list, "path size" per row.
+        /// </summary>
+        public static string[] Zones(MultimediaDatabasePage page)
+        {
+            return Field<ListView>(page, "zoneListView").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).ToArray();
+        }
+
         public static void Save(SeeTecAdministration form)
         {
             Field<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick();

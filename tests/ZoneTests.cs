@@ -23,11 +23,6 @@ namespace AdministrationTool.Tests
             page.OnMultimediaDatabasePageChangedHandler += checkedBox => changes++;
         }
 
-        private string[] Listed()
-        {
-            return Ui.Field<ListView>(page, "zoneListView").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).ToArray();
-        }
-
         private static System.Func<Form, DialogResult> Fill(string path, string size, bool unlimited = false)
         {
             return f =>
@@ -51,7 +46,7 @@ namespace AdministrationTool.Tests
             Click("addZoneButton", Fill("/var", "5"));
             Click("addZoneButton", f => { Assert.True(Ui.Field<TextBox>(f, "sizeTextBox").Enabled); return Fill("/srv", "", true)(f); });
 
-            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited", "/var 5", "/srv Unlimited" }, Listed());
+            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited", "/var 5", "/srv Unlimited" }, Ui.Zones(page));
             Assert.Equal(-1, page.Zones.Last().MaxSize);
             Assert.Equal(2, changes);
         }
@@ -65,7 +60,7 @@ namespace AdministrationTool.Tests
 
             Assert.Equal("Warning: A zone with this path exists already. Enter another one?", seen[1]);
             Assert.Equal("Error: There is not enough free disk space for this zone.", seen[4]);
-            Assert.Equal(2, Listed().Length);
+            Assert.Equal(2, Ui.Zones(page).Length);
             Assert.Equal(0, changes);
         }
 
@@ -80,7 +75,7 @@ namespace AdministrationTool.Tests
             });
 
             Assert.Contains("WaitDialog", seen);
-            Assert.Equal(new[] { "/tmp Unlimited", folder + " 20" }, Listed());
+            Assert.Equal(new[] { "/tmp Unlimited", folder + " 20" }, Ui.Zones(page));
         }
 
         [Fact]
@@ -90,7 +85,7 @@ namespace AdministrationTool.Tests
             List<string> seen = Ui.Answer(() => Ui.Field<Button>(page, "editZoneButton").PerformClick(), Fill(folder, "0"), f => DialogResult.No);
 
             Assert.StartsWith("Warning: The new size is smaller", seen.Last());
-            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited" }, Listed());
+            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited" }, Ui.Zones(page));
             Assert.Equal(0, changes);
         }
 
@@ -101,10 +96,10 @@ namespace AdministrationTool.Tests
             Button remove = Ui.Field<Button>(page, "removeZoneButton");
             list.Items[0].Selected = true;
             Ui.Answer(() => remove.PerformClick(), f => DialogResult.No);
-            Assert.Equal(2, Listed().Length);
+            Assert.Equal(2, Ui.Zones(page).Length);
 
             Ui.Answer(() => remove.PerformClick(), f => DialogResult.Yes);
-            Assert.Equal(new[] { "/tmp Unlimited" }, Listed());
+            Assert.Equal(new[] { "/tmp Unlimited" }, Ui.Zones(page));
             list.Items[0].Selected = true;
             Assert.False(remove.Enabled);
         }
