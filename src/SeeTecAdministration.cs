@@ -872,7 +872,6 @@ namespace AdministrationTool
                 this.contextMenuStrip1.Enabled = false;
                 return;
             }
-            this.contextMenuStrip1.Show();
             this.contextMenuStrip1.Enabled = true;
         }
 
@@ -1277,6 +1276,8 @@ namespace AdministrationTool
                 // unchanged, so callers can loop over TabPages while saving.
                 if (sender != null)
                 {
+                    // Mono throws when the removed tab holds the focus, so the tree takes it first.
+                    this.treeView.Focus();
                     this.tabControl1.TabPages.Remove(this.tabControl1.SelectedTab);
                 }
 

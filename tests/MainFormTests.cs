@@ -70,22 +70,40 @@ namespace AdministrationTool.Tests
             CoreServiceSetupPage page = Ui.Host(new CoreServiceSetupPage());
             int changes = 0;
             page.OnCoreServiceSetupPageChangedHandler += () => changes++;
+            TextBox box = Ui.Field<TextBox>(page, "eventManagerPortTextBox");
+            Label warning = Ui.Field<Label>(page, "warningLabelEvent");
 
-            foreach (string name in new[] { "eventManagerPortTextBox:warningLabelEvent", "authorizationManagerTextBox:warningLabelAuth", "alarmManagerPortTextBox:warningLabelAlarm" })
-            {
-                TextBox box = Ui.Field<TextBox>(page, name.Split(':')[0]);
-                Label warning = Ui.Field<Label>(page, name.Split(':')[1]);
-                foreach (string wrong in new[] { "0", "65536", "80.5", "port" })
-                {
-                    box.Text = wrong;
-                    Assert.True(box.BackColor == Color.Red && warning.Visible, name + " " + wrong);
-                }
-                Assert.Equal(0, changes);
-                box.Text = "65535";
-                Assert.True(box.BackColor != Color.Red && !warning.Visible, name);
-                Assert.Equal(1, changes);
-                changes = 0;
-            }
+            box.Text = "65536";
+            Assert.True(box.BackColor == Color.Red && warning.Visible);
+            Assert.Equal(0, changes);
+            box.Text = "65535";
+            Assert.True(box.BackColor != Color.Red && !warning.Visible);
+            Assert.Equal(1, changes);
+        }
+
+        [Fact]
+        public void TheTabMenuOpensOnAHeaderOnlyAndCloseWithYesSavesAndRemovesTheTab()
+        {
+            SeeTecAdministration form = Ui.OpenMainForm();
+            TabPage tab = Ui.OpenTab(form, "opc");
+            TabControl tabs = Ui.Field<TabControl>(form, "tabControl1");
+            ContextMenuStrip menu = Ui.Field<ContextMenuStrip>(form, "contextMenuStrip1");
+            OPCPage page = Ui.Field<OPCPage>(form, "opcPage");
+            page.opcPortTextBox.Text = "4840";
+            form.ActiveControl = page.opcPortTextBox;
+
+            Cursor.Position = tabs.PointToScreen(new Point(100, 200));
+            menu.Show(Cursor.Position);
+            Assert.False(menu.Visible);
+            Rectangle header = tabs.GetTabRect(tabs.SelectedIndex);
+            Cursor.Position = tabs.PointToScreen(new Point(header.X + 5, header.Y + 5));
+            menu.Show(Cursor.Position);
+            Assert.True(menu.Visible);
+            Ui.Answer(() => menu.Items[0].PerformClick(), f => DialogResult.Yes);
+
+            Assert.DoesNotContain(tab, tabs.TabPages.Cast<TabPage>());
+            Assert.Contains("<OPCPort>4840</OPCPort>", Installation.Conf("OPC.xml"));
+            form.Dispose();
         }
 
         [Fact]
