@@ -1,25 +1,24 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using SeeTec.TextResources;
 
 namespace AdministrationTool
 {
     /// <summary>
-    /// Asks for a recording zone: its folder and its size in whole GB, or unlimited. The MDS page
-    /// checks the input itself.
+    /// Asks for a recording zone: its folder and its size in whole GB, or unlimited. OK is enabled
+    /// only while the size is a whole number or unlimited is ticked; the MDS page checks the rest.
     /// </summary>
     public class AddZoneDialog : Form
     {
         private Label pathLabel;
         public TextBox pathTextBox;
-        private Button browseButton;
         private Label sizeLabel;
         public TextBox sizeTextBox;
         public CheckBox sizeUnlimitedCheckBox;
         private Button okButton;
         private Button cancelButton;
-        private FolderBrowserDialog folderBrowserDialog;
 
         public AddZoneDialog()
         {
@@ -41,18 +40,16 @@ namespace AdministrationTool
 
         #region Events
 
-        private void BrowseButton_Click(object sender, EventArgs e)
-        {
-            folderBrowserDialog.SelectedPath = pathTextBox.Text;
-            if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
-            {
-                pathTextBox.Text = folderBrowserDialog.SelectedPath;
-            }
-        }
-
         private void SizeUnlimitedCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             sizeTextBox.Enabled = !sizeUnlimitedCheckBox.Checked;
+            SizeTextBox_TextChanged(sender, e);
+        }
+
+        private void SizeTextBox_TextChanged(object sender, EventArgs e)
+        {
+            long size;
+            okButton.Enabled = sizeUnlimitedCheckBox.Checked || long.TryParse(sizeTextBox.Text, NumberStyles.None, CultureInfo.CurrentCulture, out size);
         }
 
         #endregion Events
@@ -63,13 +60,11 @@ namespace AdministrationTool
         {
             pathLabel = new Label();
             pathTextBox = new TextBox();
-            browseButton = new Button();
             sizeLabel = new Label();
             sizeTextBox = new TextBox();
             sizeUnlimitedCheckBox = new CheckBox();
             okButton = new Button();
             cancelButton = new Button();
-            folderBrowserDialog = new FolderBrowserDialog();
             this.SuspendLayout();
             // 
             // pathLabel
@@ -82,15 +77,7 @@ namespace AdministrationTool
             // 
             pathTextBox.Location = new Point(105, 15);
             pathTextBox.Name = "pathTextBox";
-            pathTextBox.Size = new Size(260, 20);
-            // 
-            // browseButton
-            // 
-            browseButton.Location = new Point(370, 13);
-            browseButton.Name = "browseButton";
-            browseButton.Size = new Size(30, 24);
-            browseButton.Text = "...";
-            browseButton.Click += new EventHandler(this.BrowseButton_Click);
+            pathTextBox.Size = new Size(295, 20);
             // 
             // sizeLabel
             // 
@@ -103,6 +90,7 @@ namespace AdministrationTool
             sizeTextBox.Location = new Point(105, 50);
             sizeTextBox.Name = "sizeTextBox";
             sizeTextBox.Size = new Size(80, 20);
+            sizeTextBox.TextChanged += new EventHandler(this.SizeTextBox_TextChanged);
             // 
             // sizeUnlimitedCheckBox
             // 
@@ -114,6 +102,7 @@ namespace AdministrationTool
             // okButton
             // 
             okButton.DialogResult = DialogResult.OK;
+            okButton.Enabled = false;
             okButton.Location = new Point(220, 90);
             okButton.Name = "okButton";
             okButton.Size = new Size(85, 26);
@@ -134,7 +123,6 @@ namespace AdministrationTool
             this.ClientSize = new Size(412, 128);
             this.Controls.Add(pathLabel);
             this.Controls.Add(pathTextBox);
-            this.Controls.Add(browseButton);
             this.Controls.Add(sizeLabel);
             this.Controls.Add(sizeTextBox);
             this.Controls.Add(sizeUnlimitedCheckBox);

@@ -418,8 +418,7 @@ namespace AdministrationTool
                     else
                     {
                         // The text box holds whole gigabytes, converted to bytes: 5 becomes 5 ×
-                        // 1024³ = 5368709120. Text that is not a whole number throws
-                        // FormatException here.
+                        // 1024³ = 5368709120. The dialog closes with OK only on a whole number.
                         z.MaxSize = (Convert.ToInt64(zoneDialog.sizeTextBox.Text) * 1024 * 1024) * 1024;
                     }
 
@@ -461,7 +460,7 @@ namespace AdministrationTool
             }
 
             // Set Remove Button visible
-            if (Zones.Count > 2)
+            if (Zones.Count > 2 && zoneListView.SelectedItems.Count > 0)
             {
                 removeZoneButton.Enabled = true;
             }

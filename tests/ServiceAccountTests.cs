@@ -43,8 +43,10 @@ namespace AdministrationTool.Tests
             Assert.DoesNotContain("quoted", File.ReadAllText(credentials));
             Assert.Equal(password, UserCredentials.Load().NASPassPlain);
             Assert.Equal(new[] { ".\\nobody", password }, File.ReadAllLines(service));
-            Assert.Contains("nobody SeServiceLogonRight", File.ReadAllText(Path.Combine(Installation.Root, "conf", "AccountRights.txt")));
             Assert.Contains("Successfully set user and password for MDB.", File.ReadAllText(Path.Combine(Installation.Root, "log", "AdminTool.log")));
+            page.passwordTextBox.Text = "changed";
+            Ui.Save(form);
+            Assert.Equal(new[] { "nobody SeServiceLogonRight" }, File.ReadAllLines(Path.Combine(Installation.Root, "conf", "AccountRights.txt")));
 
             page.userPasswordCheckBox.Checked = false;
             Ui.Save(form);

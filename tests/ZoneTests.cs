@@ -9,6 +9,13 @@ namespace AdministrationTool.Tests
 {
     public class ZoneTests
     {
+        /// <summary>
+        /// Whole GB that fit on every disk that the page may check, and that fit on none.
+        /// </summary>
+        private static readonly long[] FreeGB = DriveInfo.GetDrives().Where(d => d.IsReady && d.DriveType == DriveType.Fixed).Select(d => d.AvailableFreeSpace >> 30).ToArray();
+        private static readonly string Fits = System.Math.Max(1, FreeGB.Min() / 2).ToString();
+        private static readonly string TooLarge = (FreeGB.Max() * 2 + 1).ToString();
+
         private readonly string folder = Path.Combine(Installation.Root, "zones");
         private readonly MultimediaDatabasePage page;
         private int changes;
@@ -43,12 +50,29 @@ namespace AdministrationTool.Tests
         [Fact]
         public void AddedZonesAreListedWithTheirSize()
         {
-            Click("addZoneButton", Fill("/var", "5"));
+            Click("addZoneButton", Fill("/var", Fits));
             Click("addZoneButton", f => { Assert.True(Ui.Field<TextBox>(f, "sizeTextBox").Enabled); return Fill("/srv", "", true)(f); });
 
-            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited", "/var 5", "/srv Unlimited" }, Ui.Zones(page));
+            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited", "/var " + Fits, "/srv Unlimited" }, Ui.Zones(page));
             Assert.Equal(-1, page.Zones.Last().MaxSize);
             Assert.Equal(2, changes);
+            Assert.False(Ui.Field<Button>(page, "removeZoneButton").Enabled);
+        }
+
+        [Fact]
+        public void OkStaysDisabledUntilTheSizeIsAWholeNumberOrUnlimited()
+        {
+            Click("addZoneButton", f =>
+            {
+                Button ok = Ui.Field<Button>(f, "okButton");
+                Fill("/var", "abc")(f);
+                Assert.False(ok.Enabled);
+                Fill("/var", "abc", true)(f);
+                Assert.True(ok.Enabled);
+                return DialogResult.Cancel;
+            });
+
+            Assert.Equal(2, Ui.Zones(page).Length);
         }
 
         [Fact]
@@ -56,7 +80,7 @@ namespace AdministrationTool.Tests
         {
             List<string> seen = new List<string>();
             seen.AddRange(Ui.Answer(() => Ui.Field<Button>(page, "addZoneButton").PerformClick(), Fill("/tmp", "5"), f => DialogResult.OK, f => DialogResult.Cancel));
-            seen.AddRange(Ui.Answer(() => Ui.Field<Button>(page, "addZoneButton").PerformClick(), Fill("/var", "100000000"), f => DialogResult.OK, f => DialogResult.Cancel));
+            seen.AddRange(Ui.Answer(() => Ui.Field<Button>(page, "addZoneButton").PerformClick(), Fill("/var", TooLarge), f => DialogResult.OK, f => DialogResult.Cancel));
 
             Assert.Equal("Warning: A zone with this path exists already. Enter another one?", seen[1]);
             Assert.Equal("Error: There is not enough free disk space for this zone.", seen[4]);
@@ -71,21 +95,22 @@ namespace AdministrationTool.Tests
             List<string> seen = Ui.Answer(() => Ui.Field<Button>(page, "editZoneButton").PerformClick(), f =>
             {
                 Assert.Equal("10", ((AddZoneDialog)f).sizeTextBox.Text);
-                return Fill(folder, "20")(f);
+                return Fill(folder, Fits)(f);
             });
 
             Assert.Contains("WaitDialog", seen);
-            Assert.Equal(new[] { "/tmp Unlimited", folder + " 20" }, Ui.Zones(page));
+            Assert.Equal(new[] { "/tmp Unlimited", folder + " " + Fits }, Ui.Zones(page));
         }
 
         [Fact]
-        public void ShrinkingAZoneBelowItsRecordingsAsksAndNoKeepsIt()
+        public void ShrinkingTheInstallationsZoneBelowItsRecordingsAsksAndNoKeepsIt()
         {
+            page.SetZones(new List<Zone> { new Zone { Path = "../data/zone1", MaxSize = 10L << 30, Type = "standard" } });
             Ui.Field<ListView>(page, "zoneListView").Items[0].Selected = true;
-            List<string> seen = Ui.Answer(() => Ui.Field<Button>(page, "editZoneButton").PerformClick(), Fill(folder, "0"), f => DialogResult.No);
+            List<string> seen = Ui.Answer(() => Ui.Field<Button>(page, "editZoneButton").PerformClick(), Fill("../data/zone1", "0"), f => DialogResult.No);
 
             Assert.StartsWith("Warning: The new size is smaller", seen.Last());
-            Assert.Equal(new[] { folder + " 10", "/tmp Unlimited" }, Ui.Zones(page));
+            Assert.Equal(new[] { "../data/zone1 10" }, Ui.Zones(page));
             Assert.Equal(0, changes);
         }
 

@@ -65,7 +65,8 @@ uint32_t LsaOpenPolicy(void *system, void *attributes, int access, void **handle
     return 0;
 }
 
-/* Grants each right by a line "account right" in $VMS_INSTALLATION_DIRECTORY/conf/AccountRights.txt. */
+/* Grants each right by a line "account right" in $VMS_INSTALLATION_DIRECTORY/conf/AccountRights.txt,
+   written once: a right that the account holds already is not added again. */
 uint32_t LsaAddAccountRights(void *handle, const uint8_t *sid, const LSA_UNICODE_STRING *rights, int count)
 {
     uint32_t uid;
@@ -74,14 +75,20 @@ uint32_t LsaAddAccountRights(void *handle, const uint8_t *sid, const LSA_UNICODE
     if (!pw)
         return STATUS_OBJECT_NAME_NOT_FOUND;
     const char *dir = getenv("VMS_INSTALLATION_DIRECTORY");
-    char path[4096], right[256];
+    char path[4096], right[256], line[512], held[512];
     snprintf(path, sizeof path, "%s/conf/AccountRights.txt", dir ? dir : ".");
-    FILE *f = fopen(path, "a");
+    FILE *f = fopen(path, "a+");
     if (!f)
         return STATUS_UNSUCCESSFUL;
     for (int i = 0; i < count; i++) {
         narrow(rights[i].Buffer, rights[i].Length / 2, right, sizeof right);
-        fprintf(f, "%s %s\n", pw->pw_name, right);
+        snprintf(line, sizeof line, "%s %s\n", pw->pw_name, right);
+        int found = 0;
+        rewind(f);
+        while (!found && fgets(held, sizeof held, f))
+            found = strcmp(held, line) == 0;
+        if (!found)
+            fputs(line, f);
     }
     return fclose(f) == 0 ? 0 : STATUS_UNSUCCESSFUL;
 }
