@@ -20,6 +20,8 @@ namespace AdministrationTool
         private ComboBox languageComboBox;
         private Button okButton;
         private Button cancelButton;
+        private CultureInfo givenCulture;
+        private int givenIndex;
 
         public LanguageDialog()
         {
@@ -35,12 +37,18 @@ namespace AdministrationTool
         }
 
         /// <summary>
-        /// A culture that isn't offered shows as the Windows default.
+        /// A culture that isn't offered shows as the Windows default. While the selection is left
+        /// as it was, the culture given is given back.
         /// </summary>
         public CultureInfo Culture
         {
-            get { return Cultures[languageComboBox.SelectedIndex]; }
-            set { languageComboBox.SelectedIndex = Math.Max(0, Array.FindIndex(Cultures, c => LocalizationHelper.CulturesEqual(c, value))); }
+            get { return languageComboBox.SelectedIndex == givenIndex ? givenCulture : Cultures[languageComboBox.SelectedIndex]; }
+            set
+            {
+                givenCulture = value;
+                givenIndex = Math.Max(0, Array.FindIndex(Cultures, c => LocalizationHelper.CulturesEqual(c, value)));
+                languageComboBox.SelectedIndex = givenIndex;
+            }
         }
 
         private void InitializeComponent()

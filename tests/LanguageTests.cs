@@ -32,15 +32,20 @@ namespace AdministrationTool.Tests
             form.Dispose();
 
             Assert.Contains("<LCID>1031</LCID>", File.ReadAllText(Installation.Settings));
-            Assert.Equal("Allgemeine Einstellungen", GeneralNodeText());
+            form = new SeeTecAdministration();
+            Assert.Equal("Allgemeine Einstellungen", Ui.Field<TreeView>(form, "treeView").Nodes["general"].Text);
+            Assert.Equal("Datei", Ui.Field<ToolStripMenuItem>(form, "fileToolStripMenuItem").Text);
+            Assert.Equal("Serverkommunikation", Ui.Field<GroupBox>(Ui.Field<GeneralSetupPage>(form, "generalPage"), "serverCommunicationsgroupBox").Text);
         }
 
         [Fact]
         public void TheLanguageInForceOrCancelChangesNothing()
         {
             SeeTecAdministration form = Ui.OpenMainForm();
-            ChooseLanguage(form, "de-DE", DialogResult.Cancel);
             string stored = File.ReadAllText(Installation.Settings);
+            Ui.Answer(() => Ui.Field<ToolStripMenuItem>(form, "languageToolStripMenuItem").PerformClick(), f => DialogResult.OK);
+            ChooseLanguage(form, "de-DE", DialogResult.Cancel);
+            Assert.Equal(stored, File.ReadAllText(Installation.Settings));
             ChooseLanguage(form, "de-DE", DialogResult.OK, f => DialogResult.OK);
             ChooseLanguage(form, "de-DE", DialogResult.OK);
             Assert.DoesNotContain("1031", stored);
