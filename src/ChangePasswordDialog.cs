@@ -69,14 +69,15 @@ namespace AdministrationTool
 
         /// <summary>
         /// Checks the new password, and the second one when it is ticked, against its repeat and
-        /// the current one; message tells the first fault.
+        /// the current one; message tells the first fault. They are judged without leading and
+        /// trailing spaces, as they are stored.
         /// </summary>
         public bool CheckInput(string currentPass, string currentPass2, out string message)
         {
-            message = CheckPassword(Pass, passRepeatTextBox.Text, currentPass);
+            message = CheckPassword(Pass.Trim(), passRepeatTextBox.Text.Trim(), currentPass);
             if (message == null && NeedSecondPass)
             {
-                message = CheckPassword(Pass2, pass2RepeatTextBox.Text, currentPass2);
+                message = CheckPassword(Pass2.Trim(), pass2RepeatTextBox.Text.Trim(), currentPass2);
             }
             return message == null;
         }
@@ -128,26 +129,31 @@ namespace AdministrationTool
             cancelButton = new Button();
             this.SuspendLayout();
             // 
-            // passwords: label at the left, box at the right, one row each
+            // passLabel
             // 
-            Label[] labels = { passLabel, passRepeatLabel, pass2Label, pass2RepeatLabel };
-            TextBox[] boxes = { passTextBox, passRepeatTextBox, pass2TextBox, pass2RepeatTextBox };
-            int[] rows = { 15, 45, 105, 135 };
-            for (int i = 0; i < boxes.Length; i++)
-            {
-                labels[i].Location = new Point(12, rows[i] + 3);
-                labels[i].Size = new Size(130, 20);
-                boxes[i].Location = new Point(145, rows[i]);
-                boxes[i].Size = new Size(180, 20);
-                boxes[i].UseSystemPasswordChar = true;
-                boxes[i].Enabled = i < 2;
-                this.Controls.Add(labels[i]);
-                this.Controls.Add(boxes[i]);
-            }
+            passLabel.Location = new Point(12, 18);
+            passLabel.Name = "passLabel";
+            passLabel.Size = new Size(130, 20);
+            // 
+            // passTextBox
+            // 
+            passTextBox.Location = new Point(145, 15);
             passTextBox.Name = "passTextBox";
+            passTextBox.Size = new Size(180, 20);
+            passTextBox.UseSystemPasswordChar = true;
+            // 
+            // passRepeatLabel
+            // 
+            passRepeatLabel.Location = new Point(12, 48);
+            passRepeatLabel.Name = "passRepeatLabel";
+            passRepeatLabel.Size = new Size(130, 20);
+            // 
+            // passRepeatTextBox
+            // 
+            passRepeatTextBox.Location = new Point(145, 45);
             passRepeatTextBox.Name = "passRepeatTextBox";
-            pass2TextBox.Name = "pass2TextBox";
-            pass2RepeatTextBox.Name = "pass2RepeatTextBox";
+            passRepeatTextBox.Size = new Size(180, 20);
+            passRepeatTextBox.UseSystemPasswordChar = true;
             // 
             // secondPassCheckBox
             // 
@@ -155,6 +161,34 @@ namespace AdministrationTool
             secondPassCheckBox.Name = "secondPassCheckBox";
             secondPassCheckBox.Size = new Size(313, 22);
             secondPassCheckBox.CheckedChanged += new EventHandler(this.SecondPassCheckBox_CheckedChanged);
+            // 
+            // pass2Label
+            // 
+            pass2Label.Location = new Point(12, 108);
+            pass2Label.Name = "pass2Label";
+            pass2Label.Size = new Size(130, 20);
+            // 
+            // pass2TextBox
+            // 
+            pass2TextBox.Enabled = false;
+            pass2TextBox.Location = new Point(145, 105);
+            pass2TextBox.Name = "pass2TextBox";
+            pass2TextBox.Size = new Size(180, 20);
+            pass2TextBox.UseSystemPasswordChar = true;
+            // 
+            // pass2RepeatLabel
+            // 
+            pass2RepeatLabel.Location = new Point(12, 138);
+            pass2RepeatLabel.Name = "pass2RepeatLabel";
+            pass2RepeatLabel.Size = new Size(130, 20);
+            // 
+            // pass2RepeatTextBox
+            // 
+            pass2RepeatTextBox.Enabled = false;
+            pass2RepeatTextBox.Location = new Point(145, 135);
+            pass2RepeatTextBox.Name = "pass2RepeatTextBox";
+            pass2RepeatTextBox.Size = new Size(180, 20);
+            pass2RepeatTextBox.UseSystemPasswordChar = true;
             // 
             // securePassCheckBox
             // 
@@ -184,7 +218,15 @@ namespace AdministrationTool
             this.BackColor = Color.FromArgb(60, 64, 69);
             this.CancelButton = cancelButton;
             this.ClientSize = new Size(337, 238);
+            this.Controls.Add(passLabel);
+            this.Controls.Add(passTextBox);
+            this.Controls.Add(passRepeatLabel);
+            this.Controls.Add(passRepeatTextBox);
             this.Controls.Add(secondPassCheckBox);
+            this.Controls.Add(pass2Label);
+            this.Controls.Add(pass2TextBox);
+            this.Controls.Add(pass2RepeatLabel);
+            this.Controls.Add(pass2RepeatTextBox);
             this.Controls.Add(securePassCheckBox);
             this.Controls.Add(okButton);
             this.Controls.Add(cancelButton);

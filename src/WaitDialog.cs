@@ -9,12 +9,27 @@ namespace AdministrationTool
     /// </summary>
     public class WaitDialog : Form
     {
+        private Label waitLabel;
+
         public WaitDialog()
         {
-            Label waitLabel = new Label();
-            waitLabel.Dock = DockStyle.Fill;
+            InitializeComponent();
             waitLabel.Text = Resource1.Zone_Wait;
+        }
+
+        private void InitializeComponent()
+        {
+            waitLabel = new Label();
+            this.SuspendLayout();
+            // 
+            // waitLabel
+            // 
+            waitLabel.Dock = DockStyle.Fill;
+            waitLabel.Name = "waitLabel";
             waitLabel.TextAlign = ContentAlignment.MiddleCenter;
+            // 
+            // WaitDialog
+            // 
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.FromArgb(60, 64, 69);
             this.ClientSize = new Size(300, 70);
@@ -24,6 +39,7 @@ namespace AdministrationTool
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Name = "WaitDialog";
             this.ShowInTaskbar = false;
+            this.ResumeLayout(false);
         }
     }
 }

@@ -106,14 +106,15 @@ namespace SeeTec.BusinessLogic
 
         /// <summary>
         /// Logs the user in and registers the installation under a new ID, which is also put into
-        /// loginInfo. A user who has to change the password is asked through
-        /// loginInfo.ChangePassword first; a refusal fails the login.
+        /// loginInfo. A user who has a second password must give it too. A user who has to change
+        /// the password is asked through loginInfo.ChangePassword first; a refusal fails the login.
         /// </summary>
         public MethodResult<Guid> Init(ClientLoginInfo loginInfo)
         {
             UserStore store = UserStore.Load();
             User user = store.Users.FirstOrDefault(u => u.Name == loginInfo.User);
-            if (user == null || user.PasswordHash != UserStore.Hash(store.Salt, loginInfo.Password))
+            if (user == null || user.PasswordHash != UserStore.Hash(store.Salt, loginInfo.Password) ||
+                (user.Password2Hash != null && user.Password2Hash != UserStore.Hash(store.Salt, loginInfo.Password2)))
             {
                 return new MethodResult<Guid> { Result = Error.Unknown };
             }

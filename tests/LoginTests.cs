@@ -24,17 +24,17 @@ namespace AdministrationTool.Tests
             };
         }
 
-        private static Error Login(string pass, params Func<Form, DialogResult>[] answers)
+        private static Error Login(string pass, string pass2, params Func<Form, DialogResult>[] answers)
         {
             Error result = Error.Unknown;
-            Ui.Answer(() => result = SeeTecAdministration.InitEntityMgrProxy("admin", pass, null, 60000), answers);
+            Ui.Answer(() => result = SeeTecAdministration.InitEntityMgrProxy("admin", pass, pass2, 60000), answers);
             return result;
         }
 
         [Fact]
         public void AWrongPasswordFailsAndSetsNoInstallation()
         {
-            Assert.Equal(Error.Unknown, Login("wrong"));
+            Assert.Equal(Error.Unknown, Login("wrong", null));
             Assert.Equal(Guid.Empty, SeeTecAdministration.InstallationGUID);
             Assert.Empty(InstallationManager.GetInstance().GetInstallationIDs());
         }
@@ -42,7 +42,7 @@ namespace AdministrationTool.Tests
         [Fact]
         public void CancellingTheForcedPasswordChangeFailsTheLogin()
         {
-            Assert.Equal(Error.Unknown, Login("admin", f => DialogResult.Cancel));
+            Assert.Equal(Error.Unknown, Login("admin", null, f => DialogResult.Cancel));
             Assert.Equal(Guid.Empty, SeeTecAdministration.InstallationGUID);
             Assert.Empty(InstallationManager.GetInstance().GetInstallationIDs());
         }
@@ -62,8 +62,26 @@ namespace AdministrationTool.Tests
 
             Ui.OpenMainForm().Close();
             Assert.Empty(InstallationManager.GetInstance().GetInstallationIDs());
-            Assert.Equal(Error.Unknown, Login("admin"));
-            Assert.Equal(Error.OK, Login("Admin2026"));
+            Assert.Equal(Error.Unknown, Login("admin", null));
+            Assert.Equal(Error.OK, Login("Admin2026", null));
+            InstallationManager.GetInstance().GetInstallation(SeeTecAdministration.InstallationGUID).Dispose();
+        }
+
+        [Fact]
+        public void AUserWithASecondPasswordMustGiveIt()
+        {
+            Assert.Equal(Error.OK, Login("admin", null, f =>
+            {
+                Ui.Find<CheckBox>(f, "secondPassCheckBox").Checked = true;
+                Ui.Find<TextBox>(f, "pass2TextBox").Text = "Second2026";
+                Ui.Find<TextBox>(f, "pass2RepeatTextBox").Text = "Second2026";
+                return Enter("Admin2026", "Admin2026")(f);
+            }, f => DialogResult.OK));
+            InstallationManager.GetInstance().GetInstallation(SeeTecAdministration.InstallationGUID).Dispose();
+
+            Assert.Equal(Error.Unknown, Login("Admin2026", null));
+            Assert.Equal(Error.Unknown, Login("Admin2026", "wrong"));
+            Assert.Equal(Error.OK, Login("Admin2026", "Second2026"));
             InstallationManager.GetInstance().GetInstallation(SeeTecAdministration.InstallationGUID).Dispose();
         }
 
@@ -79,12 +97,12 @@ namespace AdministrationTool.Tests
                 return dialog.CheckInput("current1", "second1", out message) ? "ok" : message;
             };
 
-            Assert.Equal("The password must not be empty.", check("", ""));
+            Assert.Equal("The password must not be empty.", check("   ", "   "));
             Assert.Equal("The repeated password differs.", check("abc", "abd"));
-            Assert.Equal("The new password must differ from the current one.", check("current1", "current1"));
+            Assert.Equal("The new password must differ from the current one.", check("current1 ", "current1 "));
             Assert.Equal("ok", check("abc", "abc"));
             dialog.NeedSecurePass = true;
-            Assert.Equal("A secure password has at least 8 characters.", check("abc1", "abc1"));
+            Assert.Equal("A secure password has at least 8 characters.", check(" abc1   ", " abc1   "));
             Assert.Equal("A secure password holds letters and digits.", check("abcdefgh", "abcdefgh"));
             Assert.Equal("ok", check("abcdefg1", "abcdefg1"));
 
