@@ -68,7 +68,7 @@ namespace AdministratonTool
 
         /// <summary>
         /// Runs dbmcli from PATH, without a shell, on the installation's database; true when it
-        /// exits with 0.
+        /// exits with 0. Its exit code and error output go into the log.
         /// </summary>
         private bool RunDbmcli(string command, string file)
         {
@@ -85,9 +85,11 @@ namespace AdministratonTool
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.FileName = "dbmcli";
                     p.StartInfo.Arguments = arguments;
+                    p.StartInfo.RedirectStandardError = true;
                     p.Start();
+                    string error = p.StandardError.ReadToEnd();
                     p.WaitForExit();
-                    Log.Info("RunDbmcli", string.Format(" dbmcli {0} exited with {1}.", arguments, p.ExitCode));
+                    Log.Info("RunDbmcli", string.Format(" dbmcli {0} exited with {1}. {2}", arguments, p.ExitCode, error.Trim()));
                     return p.ExitCode == 0;
                 }
             }

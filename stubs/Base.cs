@@ -43,7 +43,6 @@ namespace SeeTec.Base
 
     public static class LoggerFactory
     {
-        private static readonly object Sync = new object();
         private static string logFile;
 
         public static Logger GetLogger(Type type)
@@ -67,10 +66,7 @@ namespace SeeTec.Base
             {
                 return;
             }
-            lock (Sync)
-            {
-                File.AppendAllText(logFile, string.Format("{0:yyyy-MM-dd HH:mm:ss.fff} {1} {2}.{3}:{4}{5}", DateTime.Now, level, logger, method, text, Environment.NewLine));
-            }
+            File.AppendAllText(logFile, string.Format("{0:yyyy-MM-dd HH:mm:ss.fff} {1} {2}.{3}:{4}{5}", DateTime.Now, level, logger, method, text, Environment.NewLine));
         }
     }
 
@@ -98,7 +94,6 @@ namespace SeeTec.Base
     {
         public static byte[] StringToByteArrayHex(string hex)
         {
-            hex = hex ?? string.Empty;
             byte[] bytes = new byte[hex.Length / 2];
             for (int i = 0; i < bytes.Length; i++)
             {

@@ -49,5 +49,22 @@ namespace AdministrationTool.Tests
             Assert.True(Ui.Field<bool>(form, "ConfigurationChanged"));
             form.Dispose();
         }
+
+        [Fact]
+        public void ARestoreFromAFileThatIsNoBackupFailsLogsWhyAndKeepsTheDatabase()
+        {
+            SeeTecAdministration form = Ui.OpenMainForm();
+            Ui.OpenTab(form, "db");
+            MaxDbSetupPage page = Ui.Field<MaxDbSetupPage>(form, "maxDBPage");
+            string data = Path.Combine(Installation.Root, "database", "VMSDB", "data.txt");
+            string saved = File.ReadAllText(data);
+
+            var seen = Ui.Answer(() => page.restoreButton.PerformClick(), PickFile(data), f => DialogResult.Yes, f => DialogResult.OK);
+
+            Assert.Equal("Error: The database operation failed. The log file tells more.", seen.Last());
+            Assert.Contains("exited with 1. dbmcli: '" + data + "' is not a backup", File.ReadAllText(Path.Combine(Installation.Root, "log", "AdminTool.log")));
+            Assert.Equal(saved, File.ReadAllText(data));
+            form.Dispose();
+        }
     }
 }

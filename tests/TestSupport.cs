@@ -62,13 +62,15 @@ namespace AdministrationTool.Tests
         /// Runs the action and answers the modal windows that it opens, in turn: each answer may
         /// fill its window and gives the result that closes it (None: the answer closed it).
         /// Returns the caption and message of each window answered, and the type of every other
-        /// window seen.
+        /// window seen. A modal window that appears once the answers are used up is closed, and
+        /// fails the test.
         /// </summary>
         public static List<string> Answer(Action action, params Func<Form, DialogResult>[] answers)
         {
             List<string> seen = new List<string>();
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             HashSet<Form> handled = new HashSet<Form>();
+            List<string> unexpected = new List<string>();
             int next = 0;
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
@@ -81,11 +83,18 @@ namespace AdministrationTool.Tests
                         seen.Add(form.GetType().Name);
                     }
                     Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !handled.Contains(f));
-                    if (dialog != null && next < answers.Length)
+                    if (dialog != null)
                     {
                         handled.Add(dialog);
                         FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        seen.Add(dialog.Text + ": " + (message == null ? dialog.GetType().Name : message.GetValue(dialog)));
+                        string shown = dialog.Text + ": " + (message == null ? dialog.GetType().Name : message.GetValue(dialog));
+                        if (next == answers.Length)
+                        {
+                            unexpected.Add(shown);
+                            dialog.DialogResult = DialogResult.Cancel;
+                            return;
+                        }
+                        seen.Add(shown);
                         DialogResult result = answers[next++](dialog);
                         if (result != DialogResult.None)
                         {
@@ -100,6 +109,7 @@ namespace AdministrationTool.Tests
                     Application.DoEvents();
                 }
             }
+            Assert.True(unexpected.Count == 0, "unexpected windows: " + string.Join(" | ", unexpected));
             Assert.True(next == answers.Length, "windows answered: " + string.Join(" | ", seen));
             return seen;
         }
