@@ -19,9 +19,9 @@ namespace AdministrationTool.Tests
                 new System.Func<Form, DialogResult>[] { f => { ((LanguageDialog)f).Culture = culture == null ? null : new CultureInfo(culture); return result; } }.Concat(then).ToArray());
         }
 
-        private static string GeneralNodeText()
+        private static string GeneralNodeText(SeeTecAdministration form)
         {
-            return Ui.Field<TreeView>(new SeeTecAdministration(), "treeView").Nodes["general"].Text;
+            return Ui.Field<TreeView>(form, "treeView").Nodes["general"].Text;
         }
 
         [Fact]
@@ -33,7 +33,7 @@ namespace AdministrationTool.Tests
 
             Assert.Contains("<LCID>1031</LCID>", File.ReadAllText(Installation.Settings));
             form = new SeeTecAdministration();
-            Assert.Equal("Allgemeine Einstellungen", Ui.Field<TreeView>(form, "treeView").Nodes["general"].Text);
+            Assert.Equal("Allgemeine Einstellungen", GeneralNodeText(form));
             Assert.Equal("Datei", Ui.Field<ToolStripMenuItem>(form, "fileToolStripMenuItem").Text);
             Assert.Equal("Serverkommunikation", Ui.Field<GroupBox>(Ui.Field<GeneralSetupPage>(form, "generalPage"), "serverCommunicationsgroupBox").Text);
         }
@@ -58,7 +58,7 @@ namespace AdministrationTool.Tests
         {
             File.WriteAllText(Installation.Settings, "<SeeTecAdministrationConf><LCID>1036</LCID></SeeTecAdministrationConf>");
 
-            Assert.Equal("General options", GeneralNodeText());
+            Assert.Equal("General options", GeneralNodeText(new SeeTecAdministration()));
             Assert.Contains("French (France) is an invalid culture, switching to English.", File.ReadAllText(Path.Combine(Installation.Root, "log", "AdminTool.log")));
             Assert.Equal("<SeeTecAdministrationConf><LCID>1036</LCID></SeeTecAdministrationConf>", File.ReadAllText(Installation.Settings));
         }
