@@ -314,8 +314,9 @@ namespace AdministrationTool
                                     {
                                         // Growing a zone only needs free space for the part not
                                         // yet used. For example, 40 GB on disk and a new cap of
-                                        // 100 GB needs 60 GB free.
-                                        if (zoneToBeAdded.MaxSize > zoneToBeChanged.MaxSize)
+                                        // 100 GB needs 60 GB free. Unlimited (-1) is larger than
+                                        // any size.
+                                        if (zoneToBeAdded.MaxSize == -1 || (zoneToBeChanged.MaxSize != -1 && zoneToBeAdded.MaxSize > zoneToBeChanged.MaxSize))
                                         {
                                             // Check if space is enough for changed zone maxsize
                                             if (drive.AvailableFreeSpace >= (zoneToBeAdded.MaxSize - DirSize))
@@ -365,6 +366,7 @@ namespace AdministrationTool
                 }
                 catch (Exception)
                 {
+                    dialog.Close();
                     MessageBox.Show(SeeTec.TextResources.Resource1.Zone_Dialog_Warning_Check_Size_Manually, SeeTec.TextResources.Resource1.Common_Caption_Warn, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
@@ -478,8 +480,9 @@ namespace AdministrationTool
 
             foreach (Zone zn in Zones)
             {
-                // Rows are matched to zones by path text. Paths are unique because adding rejects
-                // an exact duplicate. The edit button is enabled only while a row is selected.
+                // Rows are matched to zones by path text. Paths are unique because adding and
+                // editing reject an exact duplicate. The edit button is enabled only while a row is
+                // selected.
                 if (zn.Path.Equals(zoneListView.SelectedItems[0].Text))
                 {
                     zoneToBeChanged = zn;
@@ -524,7 +527,15 @@ namespace AdministrationTool
 
                     bool imgLost = false;
 
-                    if (CheckZoneSizeOfExistingZone(z, zoneToBeChanged, out imgLost))
+                    // The path of another zone is refused, as when adding.
+                    if (!z.Path.Equals(zoneToBeChanged.Path) && Zones.Exists(zn => zn.Path.Equals(z.Path)))
+                    {
+                        if (MessageBox.Show(SeeTec.TextResources.Resource1.Zone_Dialog_Warning_Already_Exists, SeeTec.TextResources.Resource1.Common_Caption_Warn, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
+                        {
+                            EditZoneButton_Click(null, null);
+                        }
+                    }
+                    else if (CheckZoneSizeOfExistingZone(z, zoneToBeChanged, out imgLost))
                     {
                         if (imgLost)
                         {

@@ -843,6 +843,20 @@ namespace AdministrationTool
         }
 
         /// <summary>
+        /// Reads the port that a tab is saved with. Text that is not a whole number shows the port
+        /// warning and gives false, and the caller then writes nothing of that tab.
+        /// </summary>
+        private static bool TryGetPort(TextBox portBox, out int port)
+        {
+            if (int.TryParse(portBox.Text, out port))
+            {
+                return true;
+            }
+            MessageBox.Show(Resource1.Warning_Port, Resource1.Common_Caption_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
+        }
+
+        /// <summary>
         /// The close menu opens only when the cursor is over a tab header. A right-click on the
         /// page area cancels it.
         /// </summary>
@@ -879,7 +893,8 @@ namespace AdministrationTool
         /// Saves or discards the selected tab and then closes it. Save, Save All and form closing
         /// reuse it with a null sender: the answer is taken as Yes without asking, and the tab
         /// stays open. From the menu the user is asked first; Cancel leaves everything unchanged,
-        /// and Yes or No removes the tab.
+        /// and Yes or No removes the tab. A port that is not a whole number is refused with a
+        /// warning: nothing of the tab is written, and it stays open with its "*".
         /// </summary>
         private void CloseToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -911,12 +926,14 @@ namespace AdministrationTool
                         // one stores them under its CoreService names.
                         if (tabControl1.SelectedTab.Tag.Equals("general"))
                         {
+                            int port;
+                            if (!TryGetPort(this.generalPage.portTextBox, out port))
+                            {
+                                return;
+                            }
                             if (!Conf.EntMgrNotAvailable)
                             {
-                                // Convert.ToInt32 throws on an empty or non-numeric port, or one
-                                // outside the Int32 range. The exception leaves this method,
-                                // writes already done stay done, and the "*" stays on the tab.
-                                Conf.EntManager.Conf.Serverport = System.Convert.ToInt32(this.generalPage.portTextBox.Text);
+                                Conf.EntManager.Conf.Serverport = port;
                                 // The localized "Automatic" text shown in the box is stored as an
                                 // empty address.
                                 if (this.generalPage.IPHostnameTextBox.Text.Equals(Resource1.Automatic))
@@ -931,7 +948,7 @@ namespace AdministrationTool
                             }
                             if (!Conf.MdsMgrNotAvailable)
                             {
-                                Conf.MdsManager.EntMgrPort = System.Convert.ToInt32(this.generalPage.portTextBox.Text);
+                                Conf.MdsManager.EntMgrPort = port;
                                 Conf.MdsManager.EntMgrHost = this.generalPage.hostnameTextBox.Text;
                                 if (this.generalPage.IPHostnameTextBox.Text.Equals(Resource1.Automatic))
                                 {
@@ -945,7 +962,7 @@ namespace AdministrationTool
                             }
                             if (!Conf.OpcMgrNotAvailable)
                             {
-                                Conf.OpcManager.CoreServicePort = System.Convert.ToInt32(this.generalPage.portTextBox.Text);
+                                Conf.OpcManager.CoreServicePort = port;
                                 Conf.OpcManager.CoreServiceHost = this.generalPage.hostnameTextBox.Text;
                                 if (this.generalPage.IPHostnameTextBox.Text.Equals(Resource1.Automatic))
                                 {
@@ -959,7 +976,7 @@ namespace AdministrationTool
                             }
                             if (!Conf.CmMgrNotAvailable)
                             {
-                                Conf.CmManager.EntMgrPort = System.Convert.ToInt32(this.generalPage.portTextBox.Text);
+                                Conf.CmManager.EntMgrPort = port;
                                 Conf.CmManager.EntMgrHost = this.generalPage.hostnameTextBox.Text;
                                 if (this.generalPage.IPHostnameTextBox.Text.Equals(Resource1.Automatic))
                                 {
@@ -983,8 +1000,13 @@ namespace AdministrationTool
                         {
                             if (!Conf.EntMgrNotAvailable)
                             {
+                                int port;
+                                if (!TryGetPort(this.cssPage.portTextBox, out port))
+                                {
+                                    return;
+                                }
                                 Conf.EntManager.Conf.CoreServiceHost = this.cssPage.hostnameTextBox.Text;
-                                Conf.EntManager.Conf.CoreServicePort = System.Convert.ToInt32(this.cssPage.portTextBox.Text);
+                                Conf.EntManager.Conf.CoreServicePort = port;
                                 Conf.EntManager.WriteEntConfiguration();
                             }
 
@@ -998,11 +1020,13 @@ namespace AdministrationTool
                         if (tabControl1.SelectedTab.Tag.Equals("mds"))
                         {
                             // The general page's host, port and address are copied into the MDS
-                            // config only while that page has no unsaved changes. Pending edits on
-                            // the general page are written when that page itself is saved.
-                            if (!this.generalPageTab.Text.Contains("*"))
+                            // config only while that page has no unsaved changes and its port is a
+                            // whole number. Pending edits on the general page are written when that
+                            // page itself is saved.
+                            int port;
+                            if (!this.generalPageTab.Text.Contains("*") && int.TryParse(this.generalPage.portTextBox.Text, out port))
                             {
-                                Conf.MdsManager.EntMgrPort = System.Convert.ToInt32(this.generalPage.portTextBox.Text);
+                                Conf.MdsManager.EntMgrPort = port;
                                 Conf.MdsManager.EntMgrHost = this.generalPage.hostnameTextBox.Text;
                                 if (this.generalPage.IPHostnameTextBox.Text.Equals(Resource1.Automatic))
                                 {
@@ -1200,7 +1224,12 @@ namespace AdministrationTool
                         }
                         if (tabControl1.SelectedTab.Tag.Equals("opc"))
                         {
-                            Conf.OpcManager.OPCPort = System.Convert.ToInt32(this.opcPage.opcPortTextBox.Text);
+                            int port;
+                            if (!TryGetPort(this.opcPage.opcPortTextBox, out port))
+                            {
+                                return;
+                            }
+                            Conf.OpcManager.OPCPort = port;
                             if (!Conf.OpcMgrNotAvailable)
                             {
                                 Conf.OpcManager.WriteOPCConfiguration();
@@ -1220,7 +1249,7 @@ namespace AdministrationTool
                         {
                             if (!Conf.EntMgrNotAvailable)
                             {
-                                generalPage.SetHostnameAndPort(Conf.EntManager.Conf.ServerAddress, Conf.EntManager.Conf.Serverport);
+                                generalPage.SetHostnameAndPort("localhost", Conf.EntManager.Conf.Serverport);
                                 generalPage.IPHostnameTextBox.Text = Conf.EntManager.Conf.ServerAddress;
                             }
                             else
@@ -1228,6 +1257,7 @@ namespace AdministrationTool
                                 generalPage.SetHostnameAndPort(Conf.MdsManager.EntMgrHost, Conf.MdsManager.EntMgrPort);
                                 generalPage.IPHostnameTextBox.Text = Conf.MdsManager.ServerAddress;
                             }
+                            generalPage.tbNetworkPass.Text = Conf.NetPassword.PasswordPlain;
                             tabControl1.SelectedTab.Text = tabControl1.SelectedTab.Text.Replace("*", "");
                         }
                         if (tabControl1.SelectedTab.Tag.Equals("css"))
@@ -1327,8 +1357,9 @@ namespace AdministrationTool
 
         /// <summary>
         /// Any tab marked with "*" brings up one prompt covering all of them. Cancel keeps the form
-        /// open. Yes saves each dirty tab through CloseToolStripMenuItem_Click(null, null). No
-        /// closes without saving.
+        /// open. Yes saves each dirty tab through CloseToolStripMenuItem_Click(null, null), and a
+        /// tab that keeps its "*" because its port was refused keeps the form open. No closes
+        /// without saving.
         /// </summary>
         private void SeeTecAdministration_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -1356,6 +1387,10 @@ namespace AdministrationTool
                         {
                             this.tabControl1.SelectedTab = gpage;
                             CloseToolStripMenuItem_Click(null, null);
+                            if (gpage.Text.Contains("*"))
+                            {
+                                e.Cancel = true;
+                            }
                         }
                     }
                 }

@@ -56,7 +56,7 @@ namespace AdministrationTool
 		{
 			get
 			{
-				if (LCID >= 0)
+				if (LCID > 0)
 					return new CultureInfo(LCID, false);
 
 				return null;

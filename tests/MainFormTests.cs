@@ -141,6 +141,7 @@ namespace AdministrationTool.Tests
         public void AWrongPortIsMarkedAndClosingWithNoPutsTheSavedValuesBack()
         {
             Installation.EditConf("EntityManager.xml", "<IsCSS>true", "<IsCSS>false");
+            Installation.EditConf("EntityManager.xml", "<ServerAddress />", "<ServerAddress>vmsserver</ServerAddress>");
             SeeTecAdministration form = Ui.OpenMainForm();
             GeneralSetupPage page = Ui.Field<GeneralSetupPage>(form, "generalPage");
             TabControl tabs = Ui.Field<TabControl>(form, "tabControl1");
@@ -152,13 +153,49 @@ namespace AdministrationTool.Tests
                 Assert.DoesNotContain("*", tabs.SelectedTab.Text);
             }
             page.portTextBox.Text = "61000";
+            page.hostnameTextBox.Text = "vmshost";
+            page.tbNetworkPass.Text = "Discarded";
             Assert.EndsWith("*", tabs.SelectedTab.Text);
 
             Ui.Answer(() => Ui.Call(form, "CloseToolStripMenuItem_Click", form, EventArgs.Empty), f => DialogResult.No);
 
             Assert.Equal("60000", page.portTextBox.Text);
+            Assert.Equal("localhost", page.hostnameTextBox.Text);
+            Assert.Equal("NetPass2026", page.tbNetworkPass.Text);
             Assert.Empty(tabs.TabPages);
             Assert.Contains("<Serverport>60000</Serverport>", Installation.Conf("EntityManager.xml"));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void APortThatIsNoWholeNumberIsRefusedAndNothingOfItsTabIsWritten()
+        {
+            Installation.EditConf("EntityManager.xml", "<IsCSS>true", "<IsCSS>false");
+            SeeTecAdministration form = Ui.OpenMainForm();
+            GeneralSetupPage general = Ui.Field<GeneralSetupPage>(form, "generalPage");
+            general.portTextBox.Text = "abc";
+            Ui.OpenTab(form, "mds");
+            MultimediaDatabasePage mdsPage = Ui.Field<MultimediaDatabasePage>(form, "mdsPage");
+            Ui.Field<ListView>(mdsPage, "zoneListView").Items[1].Selected = true;
+            Ui.Answer(() => Ui.Field<Button>(mdsPage, "removeZoneButton").PerformClick(), f => DialogResult.Yes);
+            Ui.Save(form);
+            Assert.DoesNotContain("/tmp/zone2", Installation.Conf("MDS.xml"));
+            Assert.Contains("<EntMgrPort>60000</EntMgrPort>", Installation.Conf("MDS.xml"));
+
+            TabPage opc = Ui.OpenTab(form, "opc");
+            OPCPage opcPage = Ui.Field<OPCPage>(form, "opcPage");
+            opcPage.opcPortTextBox.Text = "4840";
+            opcPage.opcPortTextBox.Text = "48x0";
+            Assert.Equal(new[] { "Error: Enter a port from 1 to 65535." }, Ui.Answer(() => Ui.Save(form), f => DialogResult.OK));
+            Assert.EndsWith("*", opc.Text);
+            Assert.Contains("<OPCPort>4841</OPCPort>", Installation.Conf("OPC.xml"));
+
+            Ui.OpenTab(form, "general");
+            general.hostnameTextBox.Text = "vmshost";
+            var seen = Ui.Answer(() => form.Close(), f => DialogResult.Yes, f => DialogResult.OK, f => DialogResult.OK);
+            Assert.Equal(new[] { "Question: There are unsaved changes. Save them?", "Error: Enter a port from 1 to 65535.", "Error: Enter a port from 1 to 65535." }, seen);
+            Assert.True(form.Visible);
+            Assert.Contains("<EntMgrHost>localhost</EntMgrHost>", Installation.Conf("CM.xml"));
             form.Dispose();
         }
 
@@ -212,8 +249,16 @@ namespace AdministrationTool.Tests
             form.Dispose();
 
             Assert.Contains("<CoreServiceHost>master</CoreServiceHost>", Installation.Conf("EntityManager.xml"));
-            page = Ui.Field<MasterCommunicationPage>(new SeeTecAdministration(), "cssPage");
+            form = Ui.OpenMainForm();
+            page = Ui.Field<MasterCommunicationPage>(form, "cssPage");
             Assert.Equal("60100", page.portTextBox.Text);
+
+            Ui.OpenTab(form, "css");
+            page.hostnameTextBox.Text = "other";
+            page.portTextBox.Text = "";
+            Assert.Equal(new[] { "Error: Enter a port from 1 to 65535." }, Ui.Answer(() => Ui.Save(form), f => DialogResult.OK));
+            Assert.Contains("<CoreServiceHost>master</CoreServiceHost>", Installation.Conf("EntityManager.xml"));
+            form.Dispose();
         }
 
         [Fact]
