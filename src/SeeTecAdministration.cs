@@ -20,7 +20,7 @@ namespace AdministrationTool
 {
     public class SeeTecAdministration : Form
     {
-        #region Memebers
+        #region Members
         static private Logger Log = LoggerFactory.GetLogger(typeof(SeeTecAdministration));        
         private TabPage generalPageTab;
         private TabPage maxDBPageTab;
@@ -119,7 +119,7 @@ namespace AdministrationTool
             InitializeComponent();
 
             // Ctrl+S saves the selected tab, and Ctrl+Shift+S saves all tabs.
-            this.saveToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.S | System.Windows.Forms.Keys.Control)));
+            this.saveToolStripMenuItem.ShortcutKeys = Keys.S | Keys.Control;
             this.saveToolStripMenuItem.ShowShortcutKeys = true;
             this.saveToolStripMenuItem.Text = Resource1.ConfigurationMenuButtonSave;
             this.saveAllToolStripMenuItem.ShowShortcutKeys = true;
@@ -217,18 +217,18 @@ namespace AdministrationTool
         public static bool ChangePassword(Guid installationID, string password, string password2)
         {
             string msg;
-            bool retry;
+            bool done;
             ChangePasswordDialog dlg = new ChangePasswordDialog();
             User u = InstallationManager.GetInstance().GetInstallation(installationID).AuthAgent.GetUser(InstallationManager.GetInstance().GetInstallation(installationID).AuthAgent.CurrentUserID);
             dlg.NeedSecurePass = u.ForceSecurePassword;
             dlg.EnableSecurePass = InstallationManager.GetInstance().GetInstallation(installationID).AuthAgent.CurrentUserID == 1001;
 
-            // retry is false when the dialog must be shown again, after invalid input or a failed
+            // done is false when the dialog must be shown again, after invalid input or a failed
             // change, and true to leave the loop. Cancelling the dialog returns false at once; a
             // return of true means the password was changed.
             do
             {
-                retry = true;
+                done = true;
                 DialogResult response = dlg.ShowDialog();
                 if (response != DialogResult.OK)
                     return false;
@@ -236,7 +236,7 @@ namespace AdministrationTool
                 if (!dlg.CheckInput(password,password2,out msg))
                 {
                     System.Windows.Forms.MessageBox.Show(msg, Resource1.Common_Caption_Error, MessageBoxButtons.OK);
-                    retry = false;
+                    done = false;
                     continue;
                 }
 
@@ -249,13 +249,13 @@ namespace AdministrationTool
                 if (result != Error.OK)
                 {
                     System.Windows.Forms.MessageBox.Show(Resource1.PasswordChange_PasswordNotChanged, Resource1.Common_Caption_Error, MessageBoxButtons.OK);
-                    retry = false;
+                    done = false;
                     continue;
                 }
                 System.Windows.Forms.MessageBox.Show(Resource1.PasswordChange_PasswordChanged, Resource1.Common_Caption_Info, MessageBoxButtons.OK);
 
-                retry = true;
-            } while (!retry);
+                done = true;
+            } while (!done);
             return true;
         }
         /// <summary>
@@ -266,7 +266,6 @@ namespace AdministrationTool
         public static Error ChangePassword(Guid InstallationID,bool UseSecurePassword, string Password, bool UsePassword2, string Password2)
         {
             InstallationFacade installation = InstallationManager.GetInstance().GetInstallation(InstallationID);
-            bool securedPass = UseSecurePassword;
             // Leading and trailing spaces are dropped from both passwords, and a null Password
             // throws here. The second password is passed on as null unless UsePassword2 is set.
             string newPass = Password.Trim();
@@ -281,7 +280,7 @@ namespace AdministrationTool
             if (getUser.Result == Error.OK)
             {
                 User user = getUser.ReturnValue;
-                user.ForceSecurePassword = securedPass;
+                user.ForceSecurePassword = UseSecurePassword;
                 user.UpdateLastPassChange();
                 result = installation.EntityAgent.SetEntity(user);
 
@@ -862,20 +861,20 @@ namespace AdministrationTool
         /// </summary>
         private void ContextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            Point clientPoint = Control.MousePosition;
-            bool flag = false;
+            Point screenPoint = Control.MousePosition;
+            bool overTab = false;
             if (this.tabControl1.TabPages.Count > 0)
             {
                 for (int i = 0; i < tabControl1.TabCount; i++)
                 {
-                    if (tabControl1.GetTabRect(i).Contains(this.tabControl1.PointToClient(clientPoint)))
+                    if (tabControl1.GetTabRect(i).Contains(this.tabControl1.PointToClient(screenPoint)))
                     {
-                        flag = true;
+                        overTab = true;
                         break;
                     }
                 }
             }
-            if (flag == false)
+            if (overTab == false)
             {
                 e.Cancel = true;
                 return;
@@ -1363,16 +1362,16 @@ namespace AdministrationTool
         /// </summary>
         private void SeeTecAdministration_FormClosing(object sender, FormClosingEventArgs e)
         {
-            bool flag = false;
+            bool unsavedChanges = false;
             foreach (TabPage gpage in tabControl1.TabPages)
             {
                 if (gpage.Text.Contains("*"))
                 {
-                    flag = true;
+                    unsavedChanges = true;
                     break;
                 }
             }
-            if (flag)
+            if (unsavedChanges)
             {
                 DialogResult result = MessageBox.Show(Resource1.Unsaved_Changes, Resource1.Common_Caption_Question, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.Cancel || result == DialogResult.Abort)
@@ -1403,17 +1402,17 @@ namespace AdministrationTool
         /// </summary>
         private void SaveAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool flag = false;
+            bool unsavedChanges = false;
             foreach (TabPage gpage in tabControl1.TabPages)
             {
                 if (gpage.Text.Contains("*"))
                 {
-                    flag = true;
+                    unsavedChanges = true;
                     break;
                 }
             }
             TabPage oldSelectedTab = tabControl1.SelectedTab;
-            if (flag)
+            if (unsavedChanges)
             {
                 foreach (TabPage gpage in tabControl1.TabPages)
                 {
@@ -1454,12 +1453,12 @@ namespace AdministrationTool
         {
             WindowState = FormWindowState.Minimized;
         }
-        Point MousepPosition = new Point();
+        Point MouseDownOffset = new Point();
         private void Panel2_MouseDown(object sender, MouseEventArgs e)
         {
             // Stores the click position inside panel2, negated. Adding it to the screen cursor
             // position on each move keeps the same offset between cursor and form.
-            MousepPosition = new Point(-e.X, -e.Y);
+            MouseDownOffset = new Point(-e.X, -e.Y);
         }
 
         private void Panel2_MouseMove(object sender, MouseEventArgs e)
@@ -1469,7 +1468,7 @@ namespace AdministrationTool
                 Point mousePos = Control.MousePosition;
                 // Example: a click at (10, 5) and a cursor at screen (410, 305) put Location at
                 // (400, 300).
-                mousePos.Offset(MousepPosition.X, MousepPosition.Y);
+                mousePos.Offset(MouseDownOffset.X, MouseDownOffset.Y);
                 Location = mousePos;
             }
         }
