@@ -87,15 +87,15 @@ namespace AdministrationTool
             Zones.Clear();
             // Builds new Zone objects, so later edits on this page never change the caller's
             // instances.
-            foreach (Zone tmp in zones)
+            foreach (Zone zone in zones)
             {
-                Zone tmpLocal = new Zone();
+                Zone copy = new Zone();
 
-                tmpLocal.MaxSize = tmp.MaxSize;
-                tmpLocal.Path = tmp.Path;
-                tmpLocal.Type = tmp.Type;
+                copy.MaxSize = zone.MaxSize;
+                copy.Path = zone.Path;
+                copy.Type = zone.Type;
 
-                Zones.Add(tmpLocal);
+                Zones.Add(copy);
             }
 
             zoneListView.Items.Clear();
@@ -103,11 +103,11 @@ namespace AdministrationTool
             editZoneButton.Enabled = false;
             removeZoneButton.Enabled = false;
 
-            foreach (Zone tmp in Zones)
+            foreach (Zone zone in Zones)
             {
                 string sizeStr = string.Empty;
                 // -1 is the marker for a zone without a size limit.
-                if (tmp.MaxSize == -1)
+                if (zone.MaxSize == -1)
                 {
                     sizeStr = SeeTec.TextResources.Resource1.Unlimited;
                 }
@@ -115,11 +115,10 @@ namespace AdministrationTool
                 {
                     // Integer division truncates to whole gigabytes, so 1610612736 bytes (1.5 GB)
                     // is listed as "1". A value of -1 means unlimited and never reaches this line.
-                    long temp = (((tmp.MaxSize / 1024) / 1024) / 1024);
-                    sizeStr = temp.ToString();
+                    sizeStr = (((zone.MaxSize / 1024) / 1024) / 1024).ToString();
                 }
 
-                zoneListView.Items.Add(new ListViewItem(new string[] { tmp.Path, sizeStr }));
+                zoneListView.Items.Add(new ListViewItem(new string[] { zone.Path, sizeStr }));
             }
 
             if (zones.Count == 1)
@@ -138,20 +137,19 @@ namespace AdministrationTool
             editZoneButton.Enabled = false;
             removeZoneButton.Enabled = false;
 
-            foreach (Zone tmp in Zones)
+            foreach (Zone zone in Zones)
             {
                 string sizeStr = string.Empty;
-                if (tmp.MaxSize == -1)
+                if (zone.MaxSize == -1)
                 {
                     sizeStr = SeeTec.TextResources.Resource1.Unlimited;
                 }
                 else
                 {
-                    long temp = (((tmp.MaxSize / 1024) / 1024) / 1024);
-                    sizeStr = temp.ToString();
+                    sizeStr = (((zone.MaxSize / 1024) / 1024) / 1024).ToString();
                 }
 
-                zoneListView.Items.Add(new ListViewItem(new string[] { tmp.Path, sizeStr }));
+                zoneListView.Items.Add(new ListViewItem(new string[] { zone.Path, sizeStr }));
             }
 
             if (Zones.Count == 0)
@@ -504,8 +502,7 @@ namespace AdministrationTool
                 }
                 else
                 {
-                    long sizeTemp = (((zoneToBeChanged.MaxSize / 1024) / 1024) / 1024);
-                    zoneDialog.sizeTextBox.Text = sizeTemp.ToString();
+                    zoneDialog.sizeTextBox.Text = (((zoneToBeChanged.MaxSize / 1024) / 1024) / 1024).ToString();
                 }
 
                 zoneDialog.ShowDialog();
@@ -668,7 +665,7 @@ namespace AdministrationTool
         {
             try
             {
-                IntPtr chckUserPtr = IntPtr.Zero;
+                IntPtr userToken = IntPtr.Zero;
                 string userToCheck = string.Empty;
                 string domainToCheckFor = string.Empty;
 
@@ -692,13 +689,13 @@ namespace AdministrationTool
                 }
 
                 // Interactive logon with provider 0, the default provider.
-                LogonUser(userToCheck, domainToCheckFor, passwordTextBox.Text, LogonType.LOGON32_LOGON_INTERACTIVE, 0, ref chckUserPtr);
+                LogonUser(userToCheck, domainToCheckFor, passwordTextBox.Text, LogonType.LOGON32_LOGON_INTERACTIVE, 0, ref userToken);
 
                 // Success is judged by whether a token was returned, not by LogonUser's return
                 // value. The token is wrapped only to show it forms a valid identity.
-                if (chckUserPtr.ToInt32() != 0)
+                if (userToken.ToInt32() != 0)
                 {
-                    WindowsIdentity ident = new WindowsIdentity(chckUserPtr);
+                    WindowsIdentity ident = new WindowsIdentity(userToken);
                     WindowsPrincipal princ = new WindowsPrincipal(ident);
 
                     princ.IsInRole(WindowsBuiltInRole.Administrator);
@@ -710,7 +707,7 @@ namespace AdministrationTool
                 }
 
                 // Runs even when no token was returned, in which case it is passed IntPtr.Zero.
-                CloseHandle( chckUserPtr );
+                CloseHandle( userToken );
             }
             catch (Exception)
             {
@@ -737,7 +734,7 @@ namespace AdministrationTool
                 removeZoneButton.Enabled = false;
             }
         }
-    }
 
-    #endregion
+        #endregion
+    }
 }
