@@ -80,15 +80,15 @@ namespace AdministrationTool
 
         private void PortTextBoxTextChanged(object sender, EventArgs e)
         {
-            double num;
+            double portValue;
             // NumberStyles.Integer allows surrounding whitespace and a leading sign but no decimal
             // point or group separators, so "80.5" and empty text fail here.
-            if (!double.TryParse(this.portTextBox.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out num))
+            if (!double.TryParse(this.portTextBox.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out portValue))
             {
                 this.portTextBox.BackColor = Color.Red;
                 this.warningPortLabel.Visible = true;
             }
-            else if ((num > 65535.0) || (num < 1.0))
+            else if ((portValue > 65535.0) || (portValue < 1.0))
             {
                 this.portTextBox.BackColor = Color.Red;
                 this.warningPortLabel.Visible = true;

@@ -23,8 +23,8 @@ namespace AdministrationTool
 			{
 				sInstallationDir = EnvironmentUtils.GetInstallationDirectory();
 			}
-			FileInfo CfgFileLog = new FileInfo(Path.Combine(sInstallationDir, "conf\\NASUserCredentials.xml"));
-			Utils.FileName = CfgFileLog.FullName;
+			FileInfo CfgFile = new FileInfo(Path.Combine(sInstallationDir, "conf\\NASUserCredentials.xml"));
+			Utils.FileName = CfgFile.FullName;
 		}
 		
 		private byte[] Key = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
@@ -43,8 +43,8 @@ namespace AdministrationTool
 			set 
 			{
 				byte[] text = System.Text.Encoding.UTF8.GetBytes(value);
-				byte[] text2 = DesUtils.AddPadding(16, text); byte[] cryptogram = new byte[0];
-				try { DesUtils.EncryptDES(Key, text2, out cryptogram); }
+				byte[] paddedText = DesUtils.AddPadding(16, text); byte[] cryptogram = new byte[0];
+				try { DesUtils.EncryptDES(Key, paddedText, out cryptogram); }
 				catch (System.Exception) { };
 				Password = StringUtils.ByteArrayToStringHex(cryptogram);
 			}
